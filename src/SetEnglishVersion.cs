@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so attaching this has no effect.
+/// </summary>
+public class SetEnglishVersion : MonoBehaviour {
+
+    private tk2dSprite sprite;
+
+    // Use this for initialization
+    void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
