@@ -249,6 +249,11 @@ public class ChooseLevelControl : MonoBehaviour
 	[ContextMenu("ClearLevels")]
 	public void ClearLevels()
 	{
+		for (int i = 0;i < levels.Count;i ++)
+		{
+			Destroy (levels[i].gameObject);
+		}
+		levels.Clear ();
 	}
 
 	/// <summary>

@@ -43,10 +43,6 @@ public class DisplayWidgetsControl : MonoBehaviour {
 	/// </summary>
 	void Start()
 	{
-		// Display is reset to -1 just before the check, so the check never sees 1 and the widget
-		// is never destroyed here.
-		PlayerPrefs.SetInt ("Display", -1);
-
 		if (PlayerPrefs.GetInt ("Display", -1) == 1) {
 			Destroy (gameObject);
 		} else {

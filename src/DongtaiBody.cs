@@ -44,6 +44,7 @@ public class DongtaiBody : MonoBehaviour
 				
 				// Each such hit takes three seconds off the game time.
 				GameData.gameTime -= 3f;
+				TimeReduceControl.ShowTimeReduce ();
 				
 				if (GameData.isOnSound) {
 					hitSound.volume = GameData.soundValue;

@@ -7,7 +7,7 @@ public static class ExtensionMethod
     /// <summary>
     /// Tolerance of 0.0001, so 0.99995 counts as equal to 1.
     /// </summary>
-    public static bool FloatEqule(float a, float b)
+    public static bool FloatEqule(this float a, float b)
     {
         if (Mathf.Abs(a - b) < FloatPrecision)
             return true;
@@ -42,7 +42,7 @@ public static class ExtensionMethod
     /// <summary>
     /// Wraps each angle into [-180, 180); for example 270 becomes -90 and 180 becomes -180.
     /// </summary>
-    public static Vector3 RepeatVectorBy180(Vector3 targetVector)
+    public static Vector3 RepeatVectorBy180(this Vector3 targetVector)
     {
         targetVector.x = Mathf.Repeat(targetVector.x + 180f, 360f) - 180f;
         targetVector.y = Mathf.Repeat(targetVector.y + 180f, 360f) - 180f;

@@ -243,6 +243,7 @@ public class GameMain : MonoBehaviour
 	/// </summary>
 	public void ShowInterstitialAd()
 	{
+		ZallalinSDKManager.InstantiateInterstitialAds();
 	}
 
 	/// <summary>
@@ -323,6 +324,7 @@ public class GameMain : MonoBehaviour
 		// Reset runs after the time values are set; it clears only the stop, win and game-over
 		// flags.
 		GameData.Reset();
+		TimeReduceControl.InitResources();
 		parkingStages = FindObjectsOfType<StopStage>();
 		parkingPercentState.parkingStopStages = parkingStages;
 		parkingPercentState.carTarget = carTarget;
@@ -331,9 +333,9 @@ public class GameMain : MonoBehaviour
 		tempParkingStageList.AddRange(parkingStages);
 		for (int i = 0; i < tempParkingStageList.Count; i++)
 		{
-			// Only the first ConnectParkingPlace stage becomes the tow target; the rest stay in
+			// Only the first TowTruck stage becomes the tow target; the rest stay in
 			// the mission list.
-			if (tempParkingStageList[i].parkingStopStageType == StopStage.ParkingStopStageType.ConnectParkingPlace)
+			if (tempParkingStageList[i].parkingStopStageType == ParkingTargetType.TowTruck)
 			{
 				towTargetParkingStages = tempParkingStageList[i];
 				tempParkingStageList.RemoveAt(i);
@@ -355,10 +357,10 @@ public class GameMain : MonoBehaviour
 		// 如果关闭的停靠点相对于TOW本体的距离小于紧闭的距离，则直接停靠
 		for (int i = 0; i < parkingStages.Length; i++)
 		{
-			if (parkingStages[i].parkingStopStageType != StopStage.ParkingStopStageType.ConnectParkingPlace)
+			if (parkingStages[i].parkingStopStageType != ParkingTargetType.TowTruck)
 			{
 				// towTargetParkingStages is used without a null check, so every level needs one
-				// ConnectParkingPlace stage.
+				// TowTruck stage.
 				currentStagesDistance = (towTargetParkingStages.transform.position - parkingStages[i].transform.position)
 				                        .magnitude;
 				if (currentStagesDistance < CloseStagesDistance)
@@ -384,9 +386,9 @@ public class GameMain : MonoBehaviour
 		int tempConnectIndex = 0;
 		for (int i = 0; i < parkingStages.Length; i++)
 		{
-			if ((isPlayerCar && parkingStages[i].parkingStopStageType == StopStage.ParkingStopStageType.ConnectParkingPlace)
+			if ((isPlayerCar && parkingStages[i].parkingStopStageType == ParkingTargetType.TowTruck)
 			    || (isPlayerCar ||
-			        parkingStages[i].parkingStopStageType == StopStage.ParkingStopStageType.ConnectParkingPlace))
+			        parkingStages[i].parkingStopStageType == ParkingTargetType.TowTruck))
 			{
 				tempConnectDis = (parkingStages[i].transform.position - targetPosition).magnitude;
 				if (tempConnectDis < tempConnectDisLast)

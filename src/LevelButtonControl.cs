@@ -36,10 +36,12 @@ public class LevelButtonControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Hides only the digits. lockLevel's scale and lockFlag are left as they are.
+	/// Hides the digits and shows the lock; a locked button cannot be chosen.
 	/// </summary>
 	public void SetLock()
 	{
+		lockFlag = true;
+		lockLevel.transform.localScale = Vector3.one;
 		for (int i = 0; i < levelNum.Length; i++)
 		{
 			levelNum[i].scale = Vector3.zero;

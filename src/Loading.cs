@@ -67,7 +67,7 @@ public class Loading : MonoBehaviour {
     public tk2dSprite[] wheel;
 
 
-    public static void LoadScene(string loadingTargetSceneValue, LoadingType loadingTypeValue, System.Action callback = null, float showLoadingDelay = 0f, bool showInterstialAd = false)
+    public static void LoadScene(string loadingTargetSceneValue, LoadingType loadingTypeValue = LoadingType.Async, System.Action callback = null, float showLoadingDelay = 0f, bool showInterstialAd = false)
 	{
         TimeManager.scale = 1.0f;
 		// A Normal load with no ad switches scenes directly and shows no overlay.

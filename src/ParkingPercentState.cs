@@ -135,7 +135,7 @@ public class ParkingPercentState : MonoBehaviour {
         for (int i = 0; i < parkingStopStages.Length; i++)
         {
             //如果挂了连接部件 且目标不是最后一个计划  不应该出现这些计划
-            if (connectItemFlah && leftCount > 1 && (parkingStopStages[i].towParkingStopStage != null || parkingStopStages[i].parkingStopStageType == EStopStageType.Key))
+            if (connectItemFlah && leftCount > 1 && (parkingStopStages[i].towParkingStopStage != null || parkingStopStages[i].parkingStopStageType == ParkingTargetType.TowTruck))
             {
                 continue;
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Gamemaster;
 using UnityEngine;
 
 /// <summary>
@@ -287,12 +286,14 @@ public class TowBehaviorConnectItem : MonoBehaviour
 
 	public void SetDriverWheelBrakeTorque(float targetValue)
 	{
-        
+		for (int i = 0; i < driverWheels.Length; i++)
+			driverWheels[i].brakeTorque = targetValue;
 	}
 
 	public void SetDrivenWheelBrakeTorque(float targetValue)
 	{
-
+		for (int i = 0; i < drivenWheels.Length; i++)
+			drivenWheels[i].brakeTorque = targetValue;
 	}
 
 	/// <summary>
