@@ -195,8 +195,8 @@ namespace UnityEngine
 				Component c = (Component)obj;
 				if (c is MonoBehaviour && c.gameObject.activeInHierarchy)
 					((MonoBehaviour)c).CallDisable();
-				c.destroyed = true;
 				c.gameObject.components.Remove(c);
+				c.destroyed = true;
 				return;
 			}
 			if (go.activeInHierarchy)
