@@ -38,10 +38,7 @@ public static class Build
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null)
-		{
 			go.transform.SetParent(parent, false);
-			go.layer = parent.gameObject.layer;
-		}
 		go.transform.localPosition = localPosition;
 		return go;
 	}

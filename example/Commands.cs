@@ -201,8 +201,7 @@ public static class Commands
 	// the components of one object, active or not
 	static List<Component> Components(GameObject go)
 	{
-		FieldInfo field = typeof(GameObject).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic);
-		return new List<Component>((List<Component>)field.GetValue(go));
+		return new List<Component>(go.GetComponents<Component>());
 	}
 
 	// ---------------------------------------------------------------- show

@@ -386,8 +386,8 @@ namespace UnityEngine
 			foreach (AsyncOperation op in loads.ToArray())
 			{
 				op.frames++;
-				op.progress = Mathf.Min(0.9f, op.frames * 0.3f);
-				if (op.frames >= 3)
+				op.progress = Mathf.Min(0.9f, op.frames * 0.045f);
+				if (op.frames > 20)
 				{
 					loads.Remove(op);
 					LoadScene(op.scene, op.additive);

@@ -164,6 +164,15 @@ namespace UnityEngine
 			return c;
 		}
 
+		public T[] GetComponents<T>()
+		{
+			List<T> found = new List<T>();
+			foreach (Component c in components)
+				if (c is T && !c.destroyed)
+					found.Add((T)(object)c);
+			return found.ToArray();
+		}
+
 		public T GetComponent<T>()
 		{
 			foreach (Component c in components)
