@@ -241,10 +241,14 @@ public static class LevelScene
 		hydraulic.actionSpeed = 2;
 		tow.craneSupportChildHydraulic = hydraulic;
 
-		tow.CraneRotationRoot = Rotation("CraneRotationRoot", hydraulic.transform, Vector3.zero, Vector3.zero, 1, new Vector2(-30, 30), 30);
+		// the crane root is laid as an imported model is (x -90: its -up points along the truck, which
+		// GetHingeJointAngle reads as the hitch angle); the parts it carries sit in a frame that
+		// turns that back
+		tow.CraneRotationRoot = Rotation("CraneRotationRoot", hydraulic.transform, Vector3.zero, new Vector3(-90, 0, 0), 1, new Vector2(-30, 30), 30);
 		tow.craneRotationRootTargetLocalPosition = Vector3.zero;
 		tow.craneRotationRootLimit = new Vector2(0, 30);
-		Transform root = tow.CraneRotationRoot.transform;
+		Transform root = Build.Obj("craneRotationRootFrame", tow.CraneRotationRoot.transform).transform;
+		root.localRotation = Quaternion.Euler(90, 0, 0);
 		tow.craneRotationRootTargetDirection = Build.Obj("craneRotationRootTargetDirection", root, new Vector3(0, 0, -1.5f)).transform;
 
 		TowBehaviorRotationItem arm = Rotation("CraneRotationChild", root, new Vector3(0, 0, -0.3f), new Vector3(-15, 0, 0), 0, new Vector2(-15, 15), 60);
@@ -330,7 +334,7 @@ public static class LevelScene
 		GameObject arrow = Lamp("stageArrow", t, new Vector3(0, 0.05f, 0));
 		arrow.AddComponent<FlashControl>();
 		stage.stageArrow = arrow.transform;
-		GameObject frame = Lamp("lightFrameTransform", t, new Vector3(0, 0.05f, 0));
+		GameObject frame = Lamp("lightFrameTransform", t, Vector3.zero);	// SetPosition lifts it to 0.05
 		frame.AddComponent<SetPosition>().targetLocalPosition = new Vector3(0, 0.05f, 0);
 		stage.lightFrameTransform = frame.transform;
 		stage.normalScaleVector = new Vector3(1, 1, 1);

@@ -34,6 +34,7 @@ public static class MenuScenes
 		StartSurfaceControl control = Build.Obj("StartSurfaceControl", null).AddComponent<StartSurfaceControl>();
 		Transform t = control.transform;
 		control.b_StartGame = Build.Button("b_StartGame", t, new Vector3(0, -1f, 0));
+		control.b_StartGame.gameObject.AddComponent<ScaleTool>();	// the start button pulses (ScaleTool's defaults)
 		control.b_MoreGame = Build.Button("b_MoreGame", t, new Vector3(-4f, -3f, 0));
 		control.b_shareFacebook = Build.Button("b_shareFacebook", t, new Vector3(-2.5f, -3f, 0));
 		control.b_ShareTwitter = Build.Button("b_ShareTwitter", t, new Vector3(-1f, -3f, 0));
@@ -87,6 +88,7 @@ public static class MenuScenes
 		{
 			help.helpPages[i] = Build.Sprite("page" + (i + 1), help.pagesParent, new Vector3(help.pageInterval * i, 0, 0)).transform;
 			help.dots[i] = Build.Sprite("dot" + (i + 1), t, new Vector3(-0.4f + 0.4f * i, -2.5f, 0));
+			help.dots[i].SetSprite(Build.SpriteId(i == 0 ? "dot_light" : "dot_dark"));
 		}
 		help.dotsLightSpriteId = Build.SpriteId("dot_light");
 		help.dotsDarkSpriteId = Build.SpriteId("dot_dark");
@@ -116,6 +118,7 @@ public static class MenuScenes
 		{
 			choose.pages[i] = Build.Obj("page" + (i + 1), choose.pagesParent, new Vector3(choose.pageInterval * i, 0, 0)).transform;
 			choose.dots[i] = Build.Sprite("dot" + (i + 1), t, new Vector3(-0.6f + 0.4f * i, -2.5f, 0));
+			choose.dots[i].SetSprite(Build.SpriteId(i == 0 ? "dot_light" : "dot_dark"));
 		}
 		choose.dotsLightSpriteId = Build.SpriteId("dot_light");
 		choose.dotsDarkSpriteId = Build.SpriteId("dot_dark");

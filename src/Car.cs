@@ -726,8 +726,8 @@ public class Car : MonoBehaviour
 			currentStopStage.SetComplete ();
 		}
 		
-		gameMainInstance.CheckGameWin ();
 		ToggleActionCameraView (false);
+		gameMainInstance.CheckGameWin ();
 	}
 
 	// TowUp 动作
@@ -794,8 +794,8 @@ public class Car : MonoBehaviour
 			currentStopStage.SetComplete ();
 		}
 		
-		gameMainInstance.CheckGameWin ();
 		ToggleActionCameraView(false);
+		gameMainInstance.CheckGameWin ();
 		maxSteer = tempSteer;
 		steeringSpeed = tempSteeringSpeed;
 	}

@@ -15,7 +15,7 @@ public static class Play
 		Engine.Reset();
 		if (!keepPrefs)
 		{
-			Engine.prefsPath = Path.Combine(Path.GetTempPath(), "towtruck-test-prefs.txt");
+			Engine.prefsPath = Path.Combine(Path.GetTempPath(), "towtruck-test-prefs-" + System.Environment.ProcessId + ".txt");
 			File.Delete(Engine.prefsPath);
 		}
 		output.Clear();

@@ -135,7 +135,8 @@ namespace PluginStandIns
 			return count;
 		}
 
-		void Update()
+		// After the scripts' Update, as a driver created late in the frame order would run.
+		void LateUpdate()
 		{
 			float dt = Time.deltaTime;
 			float unscaledDt = Time.unscaledDeltaTime;

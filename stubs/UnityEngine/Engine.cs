@@ -28,6 +28,7 @@ namespace UnityEngine
 		static int building;
 		static List<GameObject> built = new List<GameObject>();
 		static float fixedTimeLeft;
+		static bool inFrame;
 
 		public static void Print(string line)
 		{
@@ -236,6 +237,19 @@ namespace UnityEngine
 			Build(build);
 		}
 
+		// Application.LoadLevel(Additive): asked for during a frame, the load happens at its end (as
+		// Unity's, which does not load at once); asked for between frames (the host), at once.
+		internal static void LoadSceneSoon(string name, bool additive)
+		{
+			if (!inFrame || !scenes.ContainsKey(name))
+			{
+				LoadScene(name, additive);
+				return;
+			}
+			AsyncOperation op = LoadSceneAsync(name, additive);
+			op.frames = 20;
+		}
+
 		internal static AsyncOperation LoadSceneAsync(string name, bool additive)
 		{
 			AsyncOperation op = new AsyncOperation();
@@ -358,6 +372,7 @@ namespace UnityEngine
 			float delta = frameTime * Time.timeScale;
 			fixedTimeLeft += delta;
 			float frameStart = Time.time;
+			inFrame = true;
 			while (fixedTimeLeft >= Time.fixedDeltaTime - 1e-6f && Time.timeScale > 0f)
 			{
 				fixedTimeLeft -= Time.fixedDeltaTime;
@@ -399,6 +414,7 @@ namespace UnityEngine
 				DestroyNow(o);
 			toDestroy.Clear();
 			Input.EndFrame();
+			inFrame = false;
 		}
 
 		public static void Run(float seconds)
@@ -463,6 +479,7 @@ namespace UnityEngine
 			built.Clear();
 			building = 0;
 			fixedTimeLeft = 0f;
+			inFrame = false;
 			quitRequested = false;
 			platform = RuntimePlatform.WindowsPlayer;
 			Application.loadedLevelName = "";
@@ -610,12 +627,12 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name)
 		{
-			Engine.LoadScene(name, false);
+			Engine.LoadSceneSoon(name, false);
 		}
 
 		public static void LoadLevelAdditive(string name)
 		{
-			Engine.LoadScene(name, true);
+			Engine.LoadSceneSoon(name, true);
 		}
 
 		public static AsyncOperation LoadLevelAsync(string name)

@@ -1,8 +1,8 @@
 // Stand-in for Unity's physics types (Collider, BoxCollider, WheelCollider, Rigidbody, HingeJoint,
 // JointLimits, RaycastHit, Collision, Physics): not the engine, only what this game calls.
-// Nothing is simulated: bodies, wheels and joints only hold the values the code sets; the host moves
-// bodies. Colliders are boxes in their object's space, tested by rays and, each fixed step, for
-// overlaps that send OnTriggerEnter/OnTriggerExit/OnCollisionEnter.
+// Nothing is simulated: bodies, wheels and joints only hold the values the code sets (a wheel's rpm
+// follows its motion); the host moves bodies. Colliders are boxes in their object's space, tested by
+// rays and, each fixed step, for overlaps that send OnTriggerEnter/OnTriggerExit/OnCollisionEnter.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -71,7 +71,8 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A wheel holds its values only; it is left out of Physics.Raycast and overlap events.</summary>
+	/// <summary>A wheel holds its values only, but its rpm follows how far it rolled along its forward
+	/// in each fixed step (as the host moves the body); it is left out of Physics.Raycast and overlap events.</summary>
 	public class WheelCollider : Collider
 	{
 		public Vector3 center = new Vector3(0, 0, 0);
@@ -81,6 +82,8 @@ namespace UnityEngine
 		public float motorTorque;
 		public float brakeTorque;
 		public float rpm;
+		internal Vector3 lastPosition;
+		internal bool tracked;
 
 		internal override void GetLocalBox(out Vector3 boxCenter, out Vector3 boxSize)
 		{
@@ -202,11 +205,21 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Called after each fixed step's FixedUpdate pass: finds the overlapping pairs and sends the
-		/// enter messages for new pairs, then OnTriggerExit for trigger pairs that stopped overlapping.
+		/// Called after each fixed step's FixedUpdate pass: sets each wheel's rpm from its motion, finds
+		/// the overlapping pairs and sends the enter messages for new pairs, then OnTriggerExit for
+		/// trigger pairs that stopped overlapping.
 		/// </summary>
 		internal static void FixedStep()
 		{
+			foreach (WheelCollider w in Object.FindObjectsOfType<WheelCollider>())
+			{
+				Vector3 position = w.transform.position;
+				if (w.tracked && w.radius > 0f)
+					w.rpm = Vector3.Dot(position - w.lastPosition, w.transform.forward) / (2f * Mathf.PI * w.radius) / Time.fixedDeltaTime * 60f;
+				w.lastPosition = position;
+				w.tracked = true;
+			}
+
 			List<Collider> colliders = new List<Collider>();
 			List<Rigidbody> bodies = new List<Rigidbody>();
 			List<Box> boxes = new List<Box>();
