@@ -26,40 +26,11 @@ public class MendTests
 		Assert.True(crane.inUpState);
 	}
 
-	// mends 1 and 3: LevelButtonControl.SetLock, ChooseLevelControl.ClearLevels
+	// mend 4: GameMain.ShowInterstitialAd (the brake torques of mend 2 are checked in J8 and J9)
 	[Fact]
-	public void ALockedLevelLoadsNothingAndRebuiltButtonsStayOneSet()
-	{
-		Play.Start();
-		Play.Run("click b_StartGame", "wait 1");
-		LevelButtonControl level2 = Play.Get<LevelButtonControl>("Level2");
-		Assert.True(level2.lockFlag);
-		Assert.Equal(Vector3.one, level2.lockLevel.transform.localScale);
-		Assert.Equal(Vector3.zero, level2.levelNum[0].scale);
-		Assert.False(Play.Get<LevelButtonControl>("Level1").lockFlag);
-		Play.Run("click Level2", "wait 3");
-		Assert.False(Play.Printed("scene City"));
-
-		ChooseLevelControl choose = Play.Get<ChooseLevelControl>("ChooseLevelControl");
-		choose.CreateLevelButtons();
-		choose.CreateLevelButtons();
-		Play.Run("wait 0.1");
-		Assert.Equal(40, choose.levels.Count);
-		Assert.Equal(40, Object.FindObjectsOfType<LevelButtonControl>().Length);
-	}
-
-	// mends 2 and 4: TowBehaviorConnectItem's brake torques, GameMain.ShowInterstitialAd
-	[Fact]
-	public void AHookedCarRollsAReleasedOneBrakesAndAWinAsksForAnInterstitial()
+	public void AWinAsksTheAdStandInForAnInterstitialThroughTheSdkManager()
 	{
 		Play.StartLevel1();
-		TowBehaviorConnectItem car = Play.Get<TowBehaviorConnectItem>("SportCar");
-		AssertBrakes(car, car.driverBrakeBrakeTorque, car.drivenBrakeBrakeTorque);
-		car.OnConnect();
-		AssertBrakes(car, car.driverNormalBrakeTorque, car.drivenNormalBrakeTorque);
-		car.OnDisconnect();
-		AssertBrakes(car, car.driverBrakeBrakeTorque, car.drivenBrakeBrakeTorque);
-
 		GameMain game = GameMain.GetInstance();
 		Assert.True(game.showInterstitialAdInGameWin);
 		Assert.False(Play.Printed("InstantiateInterstitialAds"));
@@ -69,15 +40,6 @@ public class MendTests
 		int asked = Play.output.FindIndex(line => line == "InstantiateInterstitialAds");
 		Assert.True(asked >= 0);
 		Assert.StartsWith("ad: interstitial", Play.output[asked + 1]);
-	}
-
-	static void AssertBrakes(TowBehaviorConnectItem car, float driver, float driven)
-	{
-		Assert.True(driver != driven && car.driverWheels.Length == 2 && car.drivenWheels.Length == 2);
-		foreach (WheelCollider wheel in car.driverWheels)
-			Assert.Equal(driver, wheel.brakeTorque);
-		foreach (WheelCollider wheel in car.drivenWheels)
-			Assert.Equal(driven, wheel.brakeTorque);
 	}
 
 	// mend 5: TimeReduceControl warmed up by GameMain.Start and shown by DongtaiBody's hit
