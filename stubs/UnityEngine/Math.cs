@@ -45,11 +45,6 @@ namespace UnityEngine
 			return a.x * b.x + a.y * b.y;
 		}
 
-		public static float Distance(Vector2 a, Vector2 b)
-		{
-			return (a - b).magnitude;
-		}
-
 		// Unsigned angle in degrees, 0..180; 0 when either vector is (almost) zero.
 		public static float Angle(Vector2 from, Vector2 to)
 		{
@@ -176,11 +171,6 @@ namespace UnityEngine
 			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		}
 
-		public static float Distance(Vector3 a, Vector3 b)
-		{
-			return (a - b).magnitude;
-		}
-
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
 			t = Mathf.Clamp01(t);
@@ -211,26 +201,6 @@ namespace UnityEngine
 		public static Vector3 Scale(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-		}
-
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float sqrMag = Dot(onNormal, onNormal);
-			if (sqrMag < Mathf.Epsilon)
-				return zero;
-			return onNormal * (Dot(vector, onNormal) / sqrMag);
-		}
-
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
-		{
-			return vector - Project(vector, planeNormal);
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-		{
-			if (vector.sqrMagnitude > maxLength * maxLength)
-				return vector.normalized * maxLength;
-			return vector;
 		}
 
 		public static Vector3 Min(Vector3 a, Vector3 b)
@@ -274,7 +244,7 @@ namespace UnityEngine
 	}
 
 	// Unity is left-handed (x right, y up, z forward) but the quaternion algebra is the usual one:
-	// Hamilton product, v' = q v q^-1, AngleAxis(a, n) = (n sin(a/2), cos(a/2)).
+	// Hamilton product, v' = q v q^-1.
 	public struct Quaternion
 	{
 		public const float kEpsilon = 1e-6f;
@@ -401,16 +371,6 @@ namespace UnityEngine
 			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
 
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
-		{
-			Vector3 n = axis.normalized;
-			if (n.sqrMagnitude == 0f)
-				return identity;
-			double half = angle * (Math.PI / 360.0);
-			float s = (float)Math.Sin(half);
-			return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
-		}
-
 		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
 		{
 			double fl = Math.Sqrt((double)fromDirection.x * fromDirection.x + (double)fromDirection.y * fromDirection.y + (double)fromDirection.z * fromDirection.z);
@@ -504,34 +464,6 @@ namespace UnityEngine
 				a.w * u + sign * b.w * t);
 		}
 
-		// Spherical interpolation along the short way; t clamped to [0, 1].
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			double cos = (double)a.x * b.x + (double)a.y * b.y + (double)a.z * b.z + (double)a.w * b.w;
-			double sign = 1.0;
-			if (cos < 0.0)
-			{
-				cos = -cos;
-				sign = -1.0;
-			}
-			double wa, wb;
-			if (cos > 0.9999)
-			{
-				wa = 1.0 - t;
-				wb = t;
-			}
-			else
-			{
-				double angle = Math.Acos(cos);
-				double sin = Math.Sin(angle);
-				wa = Math.Sin((1.0 - t) * angle) / sin;
-				wb = Math.Sin(t * angle) / sin;
-			}
-			wb *= sign;
-			return Normalized(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-		}
-
 		// Angle in degrees between two rotations.
 		public static float Angle(Quaternion a, Quaternion b)
 		{
@@ -581,15 +513,10 @@ namespace UnityEngine
 			this.a = 1f;
 		}
 
-		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
 		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
-		public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 
 		public static Color Lerp(Color a, Color b, float t)
 		{
@@ -635,11 +562,8 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = MathF.PI;
-		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = MathF.PI / 180f;
 		public const float Rad2Deg = 180f / MathF.PI;
-		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Abs(float f) { return MathF.Abs(f); }
 		public static int Abs(int value) { return Math.Abs(value); }
@@ -676,14 +600,6 @@ namespace UnityEngine
 		}
 
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
-
-		public static float InverseLerp(float a, float b, float value)
-		{
-			if (a != b)
-				return Clamp01((value - a) / (b - a));
-			return 0f;
-		}
 
 		// Interpolates the short way round (350 to 10 goes through 0).
 		public static float LerpAngle(float a, float b, float t)
@@ -711,15 +627,6 @@ namespace UnityEngine
 			return current + Sign(target - current) * maxDelta;
 		}
 
-		public static float MoveTowardsAngle(float current, float target, float maxDelta)
-		{
-			float deltaAngle = DeltaAngle(current, target);
-			if (-maxDelta < deltaAngle && deltaAngle < maxDelta)
-				return target;
-			target = current + deltaAngle;
-			return MoveTowards(current, target, maxDelta);
-		}
-
 		public static float Repeat(float t, float length)
 		{
 			return Clamp(t - MathF.Floor(t / length) * length, 0f, length);
@@ -735,37 +642,16 @@ namespace UnityEngine
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 
 		public static float Ceil(float f) { return MathF.Ceiling(f); }
-		public static float Floor(float f) { return MathF.Floor(f); }
-		// Halves round to even, as Unity (System.Math.Round).
-		public static float Round(float f) { return MathF.Round(f); }
-		public static int CeilToInt(float f) { return (int)MathF.Ceiling(f); }
 		public static int FloorToInt(float f) { return (int)MathF.Floor(f); }
 		public static int RoundToInt(float f) { return (int)MathF.Round(f); }
 
 		public static float Sqrt(float f) { return MathF.Sqrt(f); }
-		public static float Sin(float f) { return MathF.Sin(f); }
 		public static float Cos(float f) { return MathF.Cos(f); }
-		public static float Tan(float f) { return MathF.Tan(f); }
-		public static float Asin(float f) { return MathF.Asin(f); }
-		public static float Acos(float f) { return MathF.Acos(f); }
 		public static float Atan(float f) { return MathF.Atan(f); }
 		public static float Atan2(float y, float x) { return MathF.Atan2(y, x); }
-		public static float Pow(float f, float p) { return MathF.Pow(f, p); }
-		public static float Exp(float power) { return MathF.Exp(power); }
 		public static float Log(float f) { return MathF.Log(f); }
 		public static float Log(float f, float p) { return MathF.Log(f, p); }
 
-		public static bool Approximately(float a, float b)
-		{
-			return MathF.Abs(b - a) < MathF.Max(1e-6f * MathF.Max(MathF.Abs(a), MathF.Abs(b)), Epsilon * 8f);
-		}
-
-		public static float SmoothStep(float from, float to, float t)
-		{
-			t = Clamp01(t);
-			t = -2f * t * t * t + 3f * t * t;
-			return to * t + from * (1f - t);
-		}
 	}
 
 	public static class Random
@@ -816,11 +702,6 @@ namespace UnityEngine
 		{
 			get { return m_Direction; }
 			set { m_Direction = value.normalized; }
-		}
-
-		public Vector3 GetPoint(float distance)
-		{
-			return m_Origin + m_Direction * distance;
 		}
 
 		public override string ToString()
