@@ -83,13 +83,9 @@ public static class MenuScenes
 		help.UICamera = camera;
 		help.pagesParent = Build.Obj("pagesParent", t).transform;
 		help.helpPages = new Transform[3];
-		help.dots = new tk2dSprite[3];
 		for (int i = 0; i < 3; i++)
-		{
 			help.helpPages[i] = Build.Sprite("page" + (i + 1), help.pagesParent, new Vector3(help.pageInterval * i, 0, 0)).transform;
-			help.dots[i] = Build.Sprite("dot" + (i + 1), t, new Vector3(-0.4f + 0.4f * i, -2.5f, 0));
-			help.dots[i].SetSprite(Build.SpriteId(i == 0 ? "dot_light" : "dot_dark"));
-		}
+		help.dots = Dots(t, 3);
 		help.dotsLightSpriteId = Build.SpriteId("dot_light");
 		help.dotsDarkSpriteId = Build.SpriteId("dot_dark");
 		help.clickMaxOffset = 0.1f;
@@ -100,6 +96,18 @@ public static class MenuScenes
 		help.movePageButton = PageArea(t);
 		help.bgMusic = Build.Sound("bgMusic", t);
 		help.bgMusic.loop = true;
+	}
+
+	// one dot a page, centred under the pages, the first lit as the scene was saved
+	static tk2dSprite[] Dots(Transform parent, int count)
+	{
+		tk2dSprite[] dots = new tk2dSprite[count];
+		for (int i = 0; i < count; i++)
+		{
+			dots[i] = Build.Sprite("dot" + (i + 1), parent, new Vector3(0.4f * i - 0.2f * (count - 1), -2.5f, 0));
+			dots[i].SetSprite(Build.SpriteId(i == 0 ? "dot_light" : "dot_dark"));
+		}
+		return dots;
 	}
 
 	// ---------------------------------------------------------------- ChooseLevel
@@ -113,13 +121,9 @@ public static class MenuScenes
 		choose.UICamera = camera;
 		choose.pagesParent = Build.Obj("pagesParent", t).transform;
 		choose.pages = new Transform[4];
-		choose.dots = new tk2dSprite[4];
 		for (int i = 0; i < 4; i++)
-		{
 			choose.pages[i] = Build.Obj("page" + (i + 1), choose.pagesParent, new Vector3(choose.pageInterval * i, 0, 0)).transform;
-			choose.dots[i] = Build.Sprite("dot" + (i + 1), t, new Vector3(-0.6f + 0.4f * i, -2.5f, 0));
-			choose.dots[i].SetSprite(Build.SpriteId(i == 0 ? "dot_light" : "dot_dark"));
-		}
+		choose.dots = Dots(t, 4);
 		choose.dotsLightSpriteId = Build.SpriteId("dot_light");
 		choose.dotsDarkSpriteId = Build.SpriteId("dot_dark");
 		// 5 x 2 buttons a page, inside the 3.5 page interval
