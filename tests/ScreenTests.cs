@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -165,6 +166,17 @@ public class ScreenTests
 		Assert.True(Engine.Find("b_RemoveAds").activeSelf);
 		Play.Run("click b_Goback", "wait 1");
 		Assert.Equal("StartSurface", Application.loadedLevelName);
+
+		// an open level starts cleanly, its clock running, wherever its load falls among the fixed steps
+		for (int frames = 0; frames < 6; frames++)
+		{
+			Play.Start(true);
+			Play.Run("click b_StartGame", "wait " + (1f + frames / 60f).ToString(CultureInfo.InvariantCulture), "click Level3", "wait 5");
+			float left = GameData.gameTime;
+			Play.Run("wait 1");
+			Assert.Equal(left - 1f, GameData.gameTime, 1);
+			Assert.False(Play.Printed("ERROR"), string.Join("\n", Play.output));
+		}
 	}
 
 	// Plays frame by frame until the overlay has gone: the percent rises through in-between values

@@ -364,7 +364,8 @@ namespace UnityEngine
 		}
 
 		// One frame of the player loop: fixed steps with physics, Update, invokes and coroutines,
-		// LateUpdate, scene loads in progress, then the frame's destroys and input edges.
+		// LateUpdate, scene loads in progress, then the frame's destroys and input edges. Behaviours
+		// not yet started start before the frame's FixedUpdate and again before its Update.
 		public static void Step()
 		{
 			Time.unscaledDeltaTime = frameTime;
@@ -385,6 +386,7 @@ namespace UnityEngine
 			Time.time = frameStart + delta;
 			Time.deltaTime = delta;
 			Time.frameCount++;
+			Call(null);
 			Call("Update");
 			foreach (var due in invokes.ToArray())
 				if (due.Key <= Time.time)
