@@ -158,18 +158,6 @@ public class MenuTests
 		Assert.True(Play.Printed("url https://twitter.com/samplestudiopage"));
 	}
 
-	// time running out opens the game-over menu once, however long the game stays over
-	[Fact]
-	public void TimeRunningOutOpensGameOverOnce()
-	{
-		Play.StartLevel1();
-		GameData.gameTime = 0.5f;
-		Play.Run("wait 3");
-		Assert.True(Active("overMenu"));
-		Assert.Equal("Time:00:00s", TimeText());
-		Assert.Equal(1, Count("sound gameOverSound"));
-	}
-
 	// J14
 	[Fact]
 	public void WinShowsTheStarsSavesTheGradeAndNextLoadsTheNextLevel()
@@ -205,10 +193,9 @@ public class MenuTests
 		Assert.True(Play.Get<LevelButtonControl>("Level3").lockFlag);
 	}
 
-	// the time left at the win picks 3/2/1/0 stars, each with the star sound at a rising pitch; the
-	// grade is saved only when better than the saved one (2 here)
+	// the time left at the win picks 2/1/0 stars (3 in J14), each with the star sound at a rising
+	// pitch; the grade is saved only when better than the saved one (2 here)
 	[Theory]
-	[InlineData(45f, new float[] { 1f, 1.2f, 1.6f }, 3)]
 	[InlineData(25f, new float[] { 1f, 1.2f }, 2)]
 	[InlineData(15f, new float[] { 1f }, 2)]
 	[InlineData(5f, new float[0], 2)]

@@ -221,6 +221,12 @@ public class PlayTests
 		Assert.InRange(GameData.gameTime, before - 3.1f, before - 3f);
 		Assert.True(Play.Printed("sound hitSound"));
 		Assert.Single(Object.FindObjectsOfType<TimeReduceControl>());
+		TimeReduceControl popup = Play.Get<TimeReduceControl>("TimeReduce(Clone)");
+		Assert.Equal("-3s", popup.text.text);
+		Play.Run("wait 0.5");	// half its animationTime of 1 s
+		Assert.InRange(popup.text.color.a, 0.1f, 0.9f);
+		Play.Run("wait 1");
+		Assert.Null(Engine.Find("TimeReduce(Clone)"));
 		before = GameData.gameTime;
 		Play.Run("move Car 0 0 0", "move Car 8 0 10");
 		Assert.InRange(GameData.gameTime, before - 0.1f, before);
@@ -249,6 +255,8 @@ public class PlayTests
 		Play.Run("wait 1");
 		Assert.True(Main.overMenu.isOn);
 		Assert.Equal("Time:00:00s", Main.timeText.TimetextAll.text);
+		Play.Run("wait 2");	// open once, however long the game stays over
+		Assert.Single(Play.output, line => line == "sound gameOverSound");
 	}
 
 	[Fact]
