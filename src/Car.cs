@@ -410,15 +410,15 @@ public class Car : MonoBehaviour
 		//设置小车的指挥信号灯的颜色，使其闪烁
 		leftTime -= Time.deltaTime;
 		// The beacon cycle lasts flashInterval: once it runs out, the red phase starts and the
-		// timer resets; in the second half of each cycle, blue shows. Both lamp materials are dark
-		// during the red phase, so only the halos show it.
+		// timer resets; in the second half of each cycle, blue shows. During the red phase the blue
+		// lamps are dark and the red lamps glow red.
 		if (leftTime < 0) {
 			for (int i=0; i < lightBlue.Length; ++i) {
 				//设置每一个小额车的车灯为暗色，角红外灯为红色
 				lightBlue[i].GetComponent<Renderer>().material.SetColor("_Emission",darkColor);
 			}
 			for (int i=0; i < lightRed.Length; ++i) {
-				lightRed[i].GetComponent<Renderer>().material.SetColor("_Emission",darkColor);
+				lightRed[i].GetComponent<Renderer>().material.SetColor("_Emission",redColor);
 			}	
 			leftTime = flashInterval;
 			for (int i=0; i < redHalos.Length; ++i) {
@@ -749,6 +749,7 @@ public class Car : MonoBehaviour
 		
 		if (towBehavior.currentConnectedItem != null) {
 			maxSteer = connectedSteer;
+			steeringSpeed = connectedSteeringSpeed;
 			// The connected prefix is added only once, so repeated lifts do not stack it.
 			if(!cameraFollow.cameraName.StartsWith(connectedCameraViewHead))
 			{

@@ -559,7 +559,6 @@ public class GameMain : MonoBehaviour
 			carTarget.SetBrakeTorque(carTarget.normalCarBreakToque);
 		}
 
-		carTarget.SetBrakeTorque(carTarget.normalCarBreakToque);
 		brakeButtonMaterial.color = buttonUpColor;
 	}
 

@@ -88,6 +88,12 @@ public class GameOverMenu : MenuButtonPosition
 	/// </summary>
 	public void Show()
 	{
+		// A second call while the panel is already on and the game is already over does nothing.
+		// This keeps the interstitial, the sound and the tweens from playing twice.
+		if ((isOn && GameData.isGameOver))
+		{
+			return;
+		}
 			try
 			{
 				Debug.Log("插入广告");
@@ -103,12 +109,6 @@ public class GameOverMenu : MenuButtonPosition
 			Init();
 		}
 
-		// A second call while the panel is already on and the game is already over does nothing.
-		// This keeps the sound and tweens from playing twice.
-		if ((isOn && GameData.isGameOver))
-		{
-			return;
-		}
 		isOn = true;
 		GameData.isGameOver = true;
 

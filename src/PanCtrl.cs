@@ -57,8 +57,8 @@ public class PanCtrl : MonoBehaviour
 				} else {
 						for (int i = 0; i < Input.touchCount; i++) {
 								touch = Input.GetTouch (i);
-								// Only TouchPhase.Ended of the grabbing finger releases the dial.
-								if (touch.phase == TouchPhase.Ended && touch.fingerId == fId) {
+								// Only the grabbing finger's end or cancel releases the dial.
+								if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && touch.fingerId == fId) {
 										isTouch = false;
 										sprite.color = new Color(1,1,1,0.6f);
 										break;
@@ -74,11 +74,10 @@ public class PanCtrl : MonoBehaviour
 						}
 						cPoint = cPoint - panCenter;
 						int method = 0;//1为顺时针    -1为逆时针    顺时针为正    逆时针为负
-						// The sign comes from comparing slopes and the size from Vector2.Angle.
+						// The sign comes from the cross product of the start and new points (positive
+						// when turning anticlockwise) and the size from Vector2.Angle.
 						// For example, start (10,0) and now (10,10) gives +45°.
-						float cAngle = Mathf.Atan (cPoint.y / cPoint.x);
-						float sAngle = Mathf.Atan (sPoint.y / sPoint.x);
-						if (cAngle > sAngle) {
+						if (sPoint.x * cPoint.y - sPoint.y * cPoint.x > 0) {
 								method = 1;
 						} else {
 								method = -1;

@@ -179,7 +179,7 @@ public class SettingControl : MonoBehaviour
 		root.DOKill(false);
 		// Waits tweenButtonDuration before sliding, so with the defaults hiding takes 0.2 + 0.5 =
 		// 0.7 s.
-		root.DOLocalMove(hidePosition,tweenMenuDuration,false).SetEase(showEaseType).SetDelay(tweenButtonDuration).OnComplete( EndHide);
+		root.DOLocalMove(hidePosition,tweenMenuDuration,false).SetEase(hideEaseType).SetDelay(tweenButtonDuration).OnComplete( EndHide);
 	}
 
 	public void EndHide() {

@@ -31,7 +31,7 @@ public class StopCube : MonoBehaviour {
 	public List<Collider> triggerInColliderList = new List<Collider>();
 	
 	void OnTriggerEnter (Collider other) {
-		if(other.attachedRigidbody.gameObject.layer == targetLayer && other.name == "TruckBodyCollider"){
+		if(other.attachedRigidbody != null && other.attachedRigidbody.gameObject.layer == targetLayer && other.name == "TruckBodyCollider"){
 			if(TriggerComdition(other)){
 				// The timer restarts only on the first collider in; further colliders entering do
 				// not reset progress.
@@ -50,7 +50,7 @@ public class StopCube : MonoBehaviour {
 	}
 	
 	void OnTriggerExit (Collider other) {
-		if(other.attachedRigidbody.gameObject.layer == targetLayer  && other.name == "TruckBodyCollider"){
+		if(other.attachedRigidbody != null && other.attachedRigidbody.gameObject.layer == targetLayer  && other.name == "TruckBodyCollider"){
 			if(TriggerComdition(other)){
 	        	if(triggerInColliderList.Contains(other)){
 					triggerInColliderList.Remove(other);

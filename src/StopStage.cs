@@ -154,8 +154,11 @@ public class StopStage : MonoBehaviour {
 			}
 		}
 
-		// Once parked, the fit is checked every frame so drifting out of line or position drops
-		// the parked state.
+		// Once parked, the fit is checked every frame so drifting out of line or position, or a
+		// target that is gone, drops the parked state.
+		if(winOver && cube2.hitObject == null){
+			SetExit();
+		}
 		if(winOver){
 			inverseDistance = transform.InverseTransformPoint(cube2.hitObject.transform.position);
 			mangle = Mathf.Abs(transform.eulerAngles.y - cube2.hitObject.transform.eulerAngles.y);
@@ -222,8 +225,10 @@ public class StopStage : MonoBehaviour {
 	
 	public void SetExit(){
 		winOver = false;
-		if(parkingCamere!=null){
+		if(parkingStopStageType == ParkingTargetType.TowTruck){
 			carTarget.currentStopStage = null;
+		}else if(carTarget.towBehavior.currentConnectedItem != null){
+			carTarget.towBehavior.currentConnectedItem.currentStopSage = null;
 		}
 		// A completed tow-truck stage loses completion on exit; other types keep it and keep their
 		// winning frame scale.

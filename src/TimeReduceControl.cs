@@ -36,7 +36,8 @@ public class TimeReduceControl : MonoBehaviour {
 	}
 	
 	public static void InitResources(){
-		// Spawns one copy far above the scene, which fades and destroys itself like any other.
-		GameObject.Instantiate(Resources.Load("Prefab/TimeReduce"),Vector3.up*1000,Quaternion.identity);
+		// Spawns one copy far above the scene and destroys it within the frame, before its Start
+		// can move it under the game root and show it.
+		GameObject.Destroy(GameObject.Instantiate(Resources.Load("Prefab/TimeReduce"),Vector3.up*1000,Quaternion.identity));
 	}
 }

@@ -267,7 +267,7 @@ public class TowBehaviorConnectItem : MonoBehaviour
 	public void BegineDisconnect(Action callback)
 	{
 		finishiBeginDisConnectCallBack = callback;
-		connectRigidBodyTransform.DOLocalMove(Vector3.forward * connectTargetForward, supportMoveUpDuration);
+		connectRigidBodyTransform.DOLocalMove(Vector3.forward * disconnectTargetForward, supportMoveDownDuration);
 	}
 
 	public void FinishDisconnect()

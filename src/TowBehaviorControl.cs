@@ -369,9 +369,8 @@ public class TowBehaviorControl : MonoBehaviour
 			currentTargetConnectItem = null;
 			/// 遍历找到距离当前汽车角度最近的方向
 			autoCraneRotationProximateMinDistance = float.MaxValue;
-			// currentProximateConnectItem ends up as the last item in range in array order, not
-			// the nearest one. Only the minimum distance is the true nearest value.
-			// currentTargetConnectItem is likewise the last item within
+			// currentProximateConnectItem ends up as the nearest item in range, and
+			// currentTargetConnectItem is that item when it is within
 			// craneTowConnectMaxDistanceOffset.
 			for(int i=0; i<sceneConnectItems.Length;i++)
 			{
@@ -381,14 +380,14 @@ public class TowBehaviorControl : MonoBehaviour
 				autoCraneRotationCurrentDistance = autoCraneRotationCurrentDistanceVector.magnitude;
 				if( autoCraneRotationCurrentDistance < autoCraneRotationMaxDistance )
 				{
-					currentProximateConnectItem = sceneConnectItems[i];
 					if( autoCraneRotationCurrentDistance < autoCraneRotationProximateMinDistance )
 					{
+						currentProximateConnectItem = sceneConnectItems[i];
 						autoCraneRotationProximateMinDistance = autoCraneRotationCurrentDistance;
-					}
-					if( autoCraneRotationCurrentDistance<=craneTowConnectMaxDistanceOffset)
-					{
-						currentTargetConnectItem = sceneConnectItems[i];
+						if( autoCraneRotationCurrentDistance<=craneTowConnectMaxDistanceOffset)
+						{
+							currentTargetConnectItem = sceneConnectItems[i];
+						}
 					}
 				}
 			}

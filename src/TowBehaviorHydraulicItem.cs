@@ -58,20 +58,19 @@ public class TowBehaviorHydraulicItem : MonoBehaviour
 					if (xAxis)
 					{
 						// Both ends face along the root-to-target line, so the arm stays straight
-						// while the linked rotation item turns it. actionDirection flips the
-						// facing, and at 0 the vector is zero.
-						itemSupportTarget.right = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
-						itemSupportRoot.right = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
+						// while the linked rotation item turns it.
+						itemSupportTarget.right = (itemSupportTarget.position - itemSupportRoot.position);
+						itemSupportRoot.right = (itemSupportTarget.position - itemSupportRoot.position);
 					}
 					else if (yAxis)
 					{
-						itemSupportTarget.up = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
-						itemSupportRoot.up = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
+						itemSupportTarget.up = (itemSupportTarget.position - itemSupportRoot.position);
+						itemSupportRoot.up = (itemSupportTarget.position - itemSupportRoot.position);
 					}
 					else if (zAxis)
 					{
-						itemSupportTarget.forward = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
-						itemSupportRoot.forward = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
+						itemSupportTarget.forward = (itemSupportTarget.position - itemSupportRoot.position);
+						itemSupportRoot.forward = (itemSupportTarget.position - itemSupportRoot.position);
 					}
 				}	
 			}
@@ -94,18 +93,18 @@ public class TowBehaviorHydraulicItem : MonoBehaviour
 				{
 					if (xAxis)
 					{
-						itemSupportTarget.right = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
-						itemSupportRoot.right = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
+						itemSupportTarget.right = (itemSupportTarget.position - itemSupportRoot.position);
+						itemSupportRoot.right = (itemSupportTarget.position - itemSupportRoot.position);
 					}
 					else if (yAxis)
 					{
-						itemSupportTarget.up = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
-						itemSupportRoot.up = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
+						itemSupportTarget.up = (itemSupportTarget.position - itemSupportRoot.position);
+						itemSupportRoot.up = (itemSupportTarget.position - itemSupportRoot.position);
 					}
 					else if (zAxis)
 					{
-						itemSupportTarget.forward = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
-						itemSupportRoot.forward = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
+						itemSupportTarget.forward = (itemSupportTarget.position - itemSupportRoot.position);
+						itemSupportRoot.forward = (itemSupportTarget.position - itemSupportRoot.position);
 					}
 				}	
 			}

@@ -186,9 +186,11 @@ public class TowBehaviorRotationItem : MonoBehaviour
 		
 		if (endActionCallBack != null)
 		{
-			endActionCallBack(gameObject);
-			// Cleared after firing, so each BeginAction callback runs at most once.
+			// Cleared before firing, so each BeginAction callback runs at most once and one that
+			// the callback itself sets is kept.
+			System.Action<GameObject> callBack = endActionCallBack;
 			endActionCallBack = null;
+			callBack(gameObject);
 		}	
 	}
 	

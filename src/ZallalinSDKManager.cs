@@ -161,9 +161,9 @@ public class ZallalinSDKManager : ZallalinComponent
 		set
 		{
 			_winMenu = value;
-			// Setting the win menu records the current level as the last level and saves it, which
-			// can switch interstitials on.
-			SetCurrentLastLevel(GameData.currentLevel);
+			// Setting the win menu records the current level as the last reached level, if higher,
+			// and saves it, which can switch interstitials on.
+			SetCurrentLastLevel(Mathf.Max(currentLastLevel, GameData.currentLevel));
 			if (hasBuyRemoveAds && _winMenu != null)
 			{
 				_winMenu.HideRemoveAdsButton();

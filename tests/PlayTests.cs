@@ -179,6 +179,12 @@ public class PlayTests
 		Assert.Equal(1.2f, bay.lightFrameTransform.localScale.x);
 		Assert.Same(bay, car.currentStopSage);
 		Assert.True(Main.parkingPercentState.circleImage.fillAmount > 0f);
+		// driven out before the circle fills, it is no longer parked there; then back in
+		Play.Run("move SportCar 14 0 -30 0", "move Car 14 0 -22.7", "wait 0.2");
+		Assert.Null(car.currentStopSage);
+		Assert.Equal(1f, bay.lightFrameTransform.localScale.x);
+		Play.Run("move SportCar 14 0 -20 0", "move Car 14 0 -12.7", "wait 1.3");
+		Assert.Same(bay, car.currentStopSage);
 		Engine.Run(2.7f);
 
 		Assert.True(bay.ISComplete && car.ISComplete);
@@ -190,6 +196,18 @@ public class PlayTests
 		Assert.Equal(30f, Truck.maxSteer);
 		Assert.Equal("Camera4", Truck.cameraFollow.cameraName);
 		Assert.False(GameData.isWin);
+	}
+
+	[Fact]
+	public void ABayWhoseParkedCarIsGoneIsNoLongerParked()
+	{
+		Hooked();
+		Play.Run("move SportCar 14 0 -20 0", "move Car 14 0 -12.7", "wait 1.1");
+		StopStage bay = Play.Get<StopStage>("SportCarStopStage");
+		Assert.True(bay.winOver);
+		Object.Destroy(Engine.Find("SportCar"));
+		Play.Run("wait 0.1");
+		Assert.False(bay.winOver);
 	}
 
 	[Fact]
@@ -291,7 +309,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void ReleasingGasWithTheBrakeHeldKeepsTheBrakeOn()
+	public void ReleasingOnePedalWhileTheOtherIsHeldKeepsTheHeldOnesBrakeTorque()
 	{
 		Play.StartLevel1();
 		Play.Run("press brakeButton", "press gasButton");
@@ -299,6 +317,10 @@ public class PlayTests
 		Play.Run("release gasButton");
 		Assert.Equal(100f, Brake("WheelRL"));
 		Assert.Equal(0f, Torque("WheelRL"));
+		// and releasing the brake with the gas held leaves the brakes off
+		Play.Run("press gasButton", "release brakeButton");
+		Assert.Equal(0f, Brake("WheelRL"));
+		Assert.Equal(10f, Torque("WheelRL"));
 	}
 
 	[Fact]
@@ -319,6 +341,10 @@ public class PlayTests
 			Play.Run("untouch", "wait 1");
 			Assert.InRange(pan.angle, held - 51f, held - 50f);
 			Assert.Equal(new Color(1, 1, 1, 0.6f), pan.GetComponent<tk2dSprite>().color);
+
+			// a drag left to right over the top of the dial turns it clockwise (negative)
+			Play.Run("wait 10", "touch 140 190", "drag 180 190", "wait 0.1");
+			Assert.InRange(pan.angle, -45f, -42f);
 		}
 		finally
 		{
