@@ -9,11 +9,11 @@
 //                      crane down. Car.Update locks the truck's yaw while it does not steer, so
 //                      move it with yaw 0 (or hold `axis Horizontal 1` while moving it to turn it).
 //   car "SportCar"     (0, 0, -20) yaw 5, its hook point at its front; its trigger reaches 2.5..10.5 m
-//                      ahead of it. Hook it (J8): `click upOrDownButton` (lowers the crane), `wait 2`,
+//                      ahead of it. Hook it: `click upOrDownButton` (lowers the crane), `wait 2`,
 //                      `move Car 0.2 0 -12.7`, `wait 4`: the crane root turns 5 degrees, the lift runs.
-//   car's bay          "SportCarStopStage" at (14, 0, -20) (J9): `move SportCar 14 0 -20 0`,
+//   car's bay          "SportCarStopStage" at (14, 0, -20): `move SportCar 14 0 -20 0`,
 //                      `move Car 14 0 -12.7`, `wait 4`: the car is lowered and released.
-//   truck's own bay    "TowTruckStopStage" at (-14, 0, 0) (J10): `move Car -14 0 0`, `wait 5`: the
+//   truck's own bay    "TowTruckStopStage" at (-14, 0, 0): `move Car -14 0 0`, `wait 5`: the
 //                      crane closes, the game is won. The bays are 34 m apart, so the car's bay is
 //                      not linked to the truck's (CloseStagesDistance 6): a linked bay would need the
 //                      truck parked in its own bay at the same time and would skip the crane's close.

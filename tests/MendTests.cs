@@ -1,10 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-// The mends of the game's slips (issue 4), played through the host's scenes.
+// The mends of the game's slips, played through the host's scenes.
 public class MendTests
 {
-	// mend 4: GameMain.ShowInterstitialAd (the brake torques of mend 2 are checked in J8 and J9)
+	// GameMain.ShowInterstitialAd
 	[Fact]
 	public void AWinAsksTheAdStandInForAnInterstitialThroughTheSdkManager()
 	{
@@ -20,7 +20,7 @@ public class MendTests
 		Assert.StartsWith("ad: interstitial", Play.output[asked + 1]);
 	}
 
-	// mend 6: DisplayWidgetsControl.Start no longer resets "Display"
+	// DisplayWidgetsControl.Start no longer resets "Display"
 	[Fact]
 	public void TheStartDialogClosedOnceIsNotShownAtTheNextStart()
 	{

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J12-J15, J17, J18: the menus in play, ads and remove-ads, the effects and the editor menus,
-// played through the host's scenes.
+// The menus in play, ads and remove-ads, the effects and the editor menus, played through the host's scenes.
 public class MenuTests
 {
 	// The quickest honest route to the win: hook the car, park it, park the truck (win menu 1 s later).
@@ -60,7 +59,6 @@ public class MenuTests
 		return Play.Get<TimeInfo>("timeText").timeStr;
 	}
 
-	// J12
 	[Fact]
 	public void PauseFreezesTheGameTweensItsMenuInAndContinueResumes()
 	{
@@ -98,7 +96,7 @@ public class MenuTests
 		Assert.NotEqual(frozen, TimeText());
 	}
 
-	// J12-J14: Retry, Choose level and Menu of each menu go through the loading overlay, and the
+	// Retry, Choose level and Menu of each menu go through the loading overlay, and the
 	// game runs again after it
 	[Theory]
 	[InlineData("stopMenu", "retryButton", "scene Level1 added")]
@@ -130,7 +128,6 @@ public class MenuTests
 		}
 	}
 
-	// J13
 	[Fact]
 	public void GameOverOpensOnceWithItsSoundAndButtons()
 	{
@@ -158,7 +155,6 @@ public class MenuTests
 		Assert.True(Play.Printed("url https://twitter.com/samplestudiopage"));
 	}
 
-	// J14
 	[Fact]
 	public void WinShowsTheStarsSavesTheGradeAndNextLoadsTheNextLevel()
 	{
@@ -193,7 +189,7 @@ public class MenuTests
 		Assert.True(Play.Get<LevelButtonControl>("Level3").lockFlag);
 	}
 
-	// the time left at the win picks 2/1/0 stars (3 in J14), each with the star sound at a rising
+	// the time left at the win picks 2/1/0 stars (3 in the win test), each with the star sound at a rising
 	// pitch; the grade is saved only when better than the saved one (2 here)
 	[Theory]
 	[InlineData(25f, new float[] { 1f, 1.2f }, 2)]
@@ -243,7 +239,6 @@ public class MenuTests
 		Assert.False(Play.Printed("error"));
 	}
 
-	// J15
 	[Fact]
 	public void AdsFollowTheLastLevelAndABoughtRemoveAdsHidesEveryRemoveAdsButton()
 	{
@@ -300,7 +295,6 @@ public class MenuTests
 		Assert.Equal(lines[0] + "\n" + lines[1], sdk.TwitterMessage);
 	}
 
-	// J17
 	[Fact]
 	public void EffectsShowInShow()
 	{
@@ -355,7 +349,6 @@ public class MenuTests
 		Assert.DoesNotContain("currentOutColor RGBA(1, 1, 0, 0),", Show("connectedPercentState/circleImage"));
 	}
 
-	// J18
 	[Fact]
 	public void EditorMenusRunTheirContextMenuMethods()
 	{

@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Playing a level through the host's scenes (J6-J11), and the branches those jobs rest on.
+// Playing a level through the host's scenes, and the branches those jobs rest on.
 public class PlayTests
 {
 	static Car Truck { get { return Car.GetInstance(); } }
@@ -32,14 +32,14 @@ public class PlayTests
 		return Mathf.Repeat(Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, 360);
 	}
 
-	// level 1 with the car hooked (J8)
+	// level 1 with the car hooked
 	static void Hooked()
 	{
 		Play.StartLevel1();
 		Play.Run("click upOrDownButton", "wait 2", "move Car 0.2 0 -12.7", "wait 4");
 	}
 
-	// the hooked car parked in its bay and released (J9)
+	// the hooked car parked in its bay and released
 	static void CarParked()
 	{
 		Hooked();
@@ -47,7 +47,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void J6_LevelStartsWithItsTimesBaysAnalyticsAdAndACraneThatOpensBeforeTheControls()
+	public void LevelStartsWithItsTimesBaysAnalyticsAdAndACraneThatOpensBeforeTheControls()
 	{
 		Play.Start();
 		PlayerPrefs.SetInt("Level7", 1);
@@ -88,7 +88,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void J7_GasBrakeGearsKeysAndViewDriveTheTruckButNotDuringACraneAction()
+	public void GasBrakeGearsKeysAndViewDriveTheTruckButNotDuringACraneAction()
 	{
 		Play.StartLevel1();
 		Assert.InRange(GameData.gameTime, 60f, 70f);
@@ -139,7 +139,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void J8_TheCraneTurnsToTheCarFillsTheCircleAndLiftsTheCarOntoTheHook()
+	public void TheCraneTurnsToTheCarFillsTheCircleAndLiftsTheCarOntoTheHook()
 	{
 		Play.StartLevel1();
 		TaskArrowListControl tasks = Truck.taskArrowListControl;
@@ -170,7 +170,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void J9_TheCarInItsBayLightsTheFrameFillsTheCircleAndIsLoweredAndReleased()
+	public void TheCarInItsBayLightsTheFrameFillsTheCircleAndIsLoweredAndReleased()
 	{
 		Hooked();
 		Play.Run("move SportCar 14 0 -20 0", "move Car 14 0 -12.7", "wait 1.3");
@@ -211,7 +211,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void J10_TheTruckInItsBayClosesTheCraneAndWinsWithTheMenuASecondLater()
+	public void TheTruckInItsBayClosesTheCraneAndWinsWithTheMenuASecondLater()
 	{
 		CarParked();
 		Play.Run("move Car -14 0 0");
@@ -231,7 +231,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void J11_TheMovableObstacleCostsThreeSecondsOnceAndTheFixedOneEndsTheGame()
+	public void TheMovableObstacleCostsThreeSecondsOnceAndTheFixedOneEndsTheGame()
 	{
 		Play.StartLevel1();
 		float before = GameData.gameTime;

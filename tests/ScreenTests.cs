@@ -3,7 +3,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-// The screens before play (J1-J5) and screen sleep (J16), played through the host's scenes.
+// The screens before play and screen sleep, played through the host's scenes.
 public class ScreenTests
 {
 	// a quick swipe to the left: the next page
@@ -35,7 +35,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J1_StartScreenReadsTheSaveAndItsButtonsLeadOn()
+	public void StartScreenReadsTheSaveAndItsButtonsLeadOn()
 	{
 		Play.Start();
 		PlayerPrefs.SetInt("CurrentLastLevel", 3);	// interstitials on
@@ -66,7 +66,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J2_SettingsSlideAndSaveSoundAndMusicForTheNextRun()
+	public void SettingsSlideAndSaveSoundAndMusicForTheNextRun()
 	{
 		Play.Start();
 		SettingControl setting = Play.Get<SettingControl>("setting");
@@ -106,7 +106,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J3_HelpPagesSwipeToTheLastAndBackLeads()
+	public void HelpPagesSwipeToTheLastAndBackLeads()
 	{
 		Play.Start();
 		Play.Run("click b_Help", "wait 1");
@@ -132,7 +132,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J4_LevelSelectLocksUntilThePreviousLevelHasAGrade()
+	public void LevelSelectLocksUntilThePreviousLevelHasAGrade()
 	{
 		Play.Start();
 		Play.Run("click b_StartGame", "wait 1");
@@ -205,7 +205,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J5_LoadingShowsItsProgressThenAddsTheLevelOnceAndGoes()
+	public void LoadingShowsItsProgressThenAddsTheLevelOnceAndGoes()
 	{
 		Play.Start();
 		// to ChooseLevel: loaded at once, the bar follows the load's progress
@@ -227,7 +227,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J16_ScreenSleepFollowsFocusAndOneManagerSurvivesTheScenes()
+	public void ScreenSleepFollowsFocusAndOneManagerSurvivesTheScenes()
 	{
 		Play.Start();
 		ScreenSleepManager first = Play.Get<ScreenSleepManager>("ScreenSleepManager");
