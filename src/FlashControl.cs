@@ -6,9 +6,9 @@ using UnityEngine;
 public class FlashControl : MonoBehaviour {
 
 	/// <summary>
-	/// The i.
+	/// The frame counter.
 	/// </summary>
-	private int i = 5;
+	private int frameCounter = 5;
 	
 	/// <summary>
 	/// The flash speed.
@@ -28,13 +28,13 @@ public class FlashControl : MonoBehaviour {
 	void Update () {
 		// Frame counter: hidden at zero and shown at half of FlashSpeed, so each state lasts half
 		// a cycle, measured in frames rather than time.
-		if (i == 0) {
+		if (frameCounter == 0) {
 			gameObject.GetComponent<Renderer>().enabled = false;
-		} else if (i == FlashSpeed / 2) {
-			gameObject.GetComponent<Renderer>().enabled = true;;
+		} else if (frameCounter == FlashSpeed / 2) {
+			gameObject.GetComponent<Renderer>().enabled = true;
 		}
-		i ++;
+		frameCounter ++;
 		// A FlashSpeed of zero would make this modulo throw.
-		i = i % FlashSpeed;
+		frameCounter = frameCounter % FlashSpeed;
 	}
 }

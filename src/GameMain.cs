@@ -636,7 +636,6 @@ public class GameMain : MonoBehaviour
 					CheckParkingTargetState(true); // 开启连接状态
 					if (carTarget.currentStopStage != null && parkingPercentState.leftCount == 1)
 					{
-						percent = 0f;
 						percent = carTarget.towBehavior.currentConnectedItem.currentStopSage.Percent;
 						// With one stage left, progress is the average of the connected item's
 						// stage and the car's stage, e.g. 0.8 and 0.4 give 0.6.
@@ -646,7 +645,6 @@ public class GameMain : MonoBehaviour
 					}
 					else if (carTarget.currentStopStage == null)
 					{
-						percent = 0f;
 						percent = carTarget.towBehavior.currentConnectedItem.currentStopSage.Percent;
 						parkingPercentState.SetParkingConnectItemFlag(false); // 是否需要显示临身欧的东西
 						SetNearTargetState(percent);

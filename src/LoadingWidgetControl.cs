@@ -18,7 +18,7 @@ public class LoadingWidgetControl : MonoBehaviour
 	void Start () {
 
         // The animator's library must contain a clip named "Dot".
-        animation1.GetComponent<tk2dSpriteAnimator>().Play("Dot");
+        animation1.Play("Dot");
 
     }
 	

@@ -21,7 +21,7 @@ public class SmoothFollow : MonoBehaviour
 
     Transform AnchorPoint;
 
-    SmoothFollowData sfdsave = null;
+    SmoothFollowData savedCameraData = null;
 
     public bool adjustAnchorPoint = false;
 
@@ -77,20 +77,20 @@ public class SmoothFollow : MonoBehaviour
 
     void FadeChange()
     {
-        if (sfdsave != null)
+        if (savedCameraData != null)
         {
 
-            cameraName = sfdsave.name;
+            cameraName = savedCameraData.name;
 
-            distance = sfdsave.distance;
-            height = sfdsave.height;
-            heightDamping = sfdsave.heightDamping;
-            rotationDamping = sfdsave.rotationDamping;
-            distanceScale = sfdsave.distanceScale;
-            angleOffset = sfdsave.angleOffset;
-            positionOffset = sfdsave.positionOffset;
-            rotationOffset = sfdsave.rotationOffset;
-            isDetectWall = sfdsave.isDetectWall;
+            distance = savedCameraData.distance;
+            height = savedCameraData.height;
+            heightDamping = savedCameraData.heightDamping;
+            rotationDamping = savedCameraData.rotationDamping;
+            distanceScale = savedCameraData.distanceScale;
+            angleOffset = savedCameraData.angleOffset;
+            positionOffset = savedCameraData.positionOffset;
+            rotationOffset = savedCameraData.rotationOffset;
+            isDetectWall = savedCameraData.isDetectWall;
         }
         else
         {
@@ -100,21 +100,21 @@ public class SmoothFollow : MonoBehaviour
 
     public bool ChangeCameraByName(string getCameraName)
     {
-        SmoothFollowData sfd = ReturnCamera(getCameraName);
+        SmoothFollowData cameraData = ReturnCamera(getCameraName);
 
-        if (sfd != null)
+        if (cameraData != null)
         {
-            cameraName = sfd.name;
+            cameraName = cameraData.name;
 
-            distance = sfd.distance;
-            height = sfd.height;
-            heightDamping = sfd.heightDamping;
-            rotationDamping = sfd.rotationDamping;
-            distanceScale = sfd.distanceScale;
-            angleOffset = sfd.angleOffset;
-            positionOffset = sfd.positionOffset;
-            rotationOffset = sfd.rotationOffset;
-            isDetectWall = sfd.isDetectWall;
+            distance = cameraData.distance;
+            height = cameraData.height;
+            heightDamping = cameraData.heightDamping;
+            rotationDamping = cameraData.rotationDamping;
+            distanceScale = cameraData.distanceScale;
+            angleOffset = cameraData.angleOffset;
+            positionOffset = cameraData.positionOffset;
+            rotationOffset = cameraData.rotationOffset;
+            isDetectWall = cameraData.isDetectWall;
             return true;
         }
         else
@@ -151,7 +151,7 @@ public class SmoothFollow : MonoBehaviour
         {
             // The anchor is looked up lazily on the first frame, and offsets apply only from the
             // next call; throws if no child named "AnchorPoint" exists.
-            AnchorPoint = transform.FindChild("AnchorPoint").transform;
+            AnchorPoint = transform.FindChild("AnchorPoint");
         }
 
         var wantedRotationAngle = target.eulerAngles.y + angleOffset;

@@ -150,14 +150,7 @@ public class TowBehaviorRotationItem : MonoBehaviour
 	
 	public void BeginAction(int targetDirect, System.Action<GameObject> callBack)
 	{
-		if (callBack == null)
-		{
-			endActionCallBack = null;
-		}
-		else
-		{
-			endActionCallBack = callBack;
-		}
+		endActionCallBack = callBack;
 		
 		actionDirection = targetDirect;
 		oldActionDirection = actionDirection;
