@@ -595,11 +595,11 @@ public class Car : MonoBehaviour
 	/// <summary>
 	/// 设置玻璃摄像头是否是活动的
 	/// </summary>
-	public void SetGlassCameraEnable(bool flag)
+	public void SetGlassCameraEnable(bool isEnabled)
 	{
 		for (int i = 0;i < glassCameras.Length;i ++)
 		{
-			glassCameras[i].enabled = flag;
+			glassCameras[i].enabled = isEnabled;
 		}
 	}
 

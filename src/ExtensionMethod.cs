@@ -64,10 +64,10 @@ public static class ExtensionMethod
     }
 
     /// <summary>
-    /// For 3725.5 seconds the short form gives "62:05" and the long form "01:02:05"; with darkLeng
+    /// For 3725.5 seconds the short form gives "62:05" and the long form "01:02:05"; with decimalLength
     /// 1 it appends ".5".
     /// </summary>
-    public static string GetTimeTypeString(float secondValue, int numLength = 2, string splitStr = ":", int darkLeng = 0, bool longType = false)
+    public static string GetTimeTypeString(float secondValue, int numLength = 2, string splitStr = ":", int decimalLength = 0, bool longType = false)
     {
         var str = string.Empty;
 
@@ -75,22 +75,22 @@ public static class ExtensionMethod
         var hour = intValue / (60 * 60);
         var min = intValue % (60 * 60) / 60;
         var sec = intValue % 60;
-        string structString = "D" + numLength.ToString();
+        string numberFormat = "D" + numLength.ToString();
 
         if (longType)
         {
-            str += hour.ToString(structString) + splitStr + min.ToString(structString) + splitStr + sec.ToString(structString);
+            str += hour.ToString(numberFormat) + splitStr + min.ToString(numberFormat) + splitStr + sec.ToString(numberFormat);
         }
         else
         {
             // The short form folds hours into minutes, so the minutes field can run past 59.
-            str += (hour * 60 + min).ToString(structString) + splitStr + sec.ToString(structString);
+            str += (hour * 60 + min).ToString(numberFormat) + splitStr + sec.ToString(numberFormat);
         }
 
-        if (darkLeng > 0)
+        if (decimalLength > 0)
         {
             // Substring(1) drops the leading "0" of "0.5", keeping ".5".
-            str += (secondValue - intValue).ToString("F" + darkLeng.ToString()).Substring(1);
+            str += (secondValue - intValue).ToString("F" + decimalLength.ToString()).Substring(1);
         }
 
         return str;
@@ -98,16 +98,16 @@ public static class ExtensionMethod
 
     public static string GetShortProjectPath(string path)
     {
-        var pathSpit = path.Split('/');
-        var checkString = path;
+        var pathSegments = path.Split('/');
+        var shortPath = path;
         // Only paths longer than 50 characters with more than 4 segments are shortened, to
         // "first/.../third-last/second-last"; the last segment is dropped.
-        if (path.Length > 50 && pathSpit.Length > 4)
+        if (path.Length > 50 && pathSegments.Length > 4)
         {
-            checkString = pathSpit[0] + "/" + "..." + "/" + pathSpit[pathSpit.Length - 3] + "/" + pathSpit[pathSpit.Length - 2];
+            shortPath = pathSegments[0] + "/" + "..." + "/" + pathSegments[pathSegments.Length - 3] + "/" + pathSegments[pathSegments.Length - 2];
         }
 
-        return checkString;
+        return shortPath;
     }
 
     /// 自定义的修改方法  从 currentValue 移动到 targetValue 每次移动 maxDelta

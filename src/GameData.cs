@@ -283,41 +283,41 @@ public class GameData : MonoBehaviour
 	/// <summary>
 	/// 获取每个关卡的游戏时间
 	/// </summary>
-	/// <param name="i">关卡好</param>
-	public static float GetGameTime(int i = 0)
+	/// <param name="level">关卡好</param>
+	public static float GetGameTime(int level = 0)
 	{
 		CheckTimeManager();
 		// The per-level values come from the LevelTimeManager instance, not from the static arrays
 		// in this class.
-		return timeManager.GetGameTime(i);
+		return timeManager.GetGameTime(level);
 	}
 
 	/// <summary>
 	/// 获取通关的金币时间
 	/// </summary>
-	public static int GetGameWinGoldTime(int i = 0)
+	public static int GetGameWinGoldTime(int level = 0)
 	{
 		CheckTimeManager();
 
-		return timeManager.GetGameWinGoldTime(i);
+		return timeManager.GetGameWinGoldTime(level);
 	}
 
 	/// <summary>
 	/// 获取通关银子时间
 	/// </summary>
-	public static int GetGameWinGilverTime(int i = 0)
+	public static int GetGameWinGilverTime(int level = 0)
 	{
 		CheckTimeManager();
-		return timeManager.GetGameWinGilverTime(i);
+		return timeManager.GetGameWinGilverTime(level);
 	}
 
 	/// <summary>
 	/// 获取游戏通关铜奖励
 	/// </summary>
-	public static int GetGameWinCopperTime(int i = 0)
+	public static int GetGameWinCopperTime(int level = 0)
 	{
 		CheckTimeManager();
-		return timeManager.GetGameWinCopperTime(i);
+		return timeManager.GetGameWinCopperTime(level);
 	}
 
 	/// <summary>

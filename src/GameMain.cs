@@ -408,7 +408,7 @@ public class GameMain : MonoBehaviour
 	/// <summary>
 	/// 停止
 	/// </summary>
-	private void StopGame(tk2dUIToggleButton obj)
+	private void StopGame(tk2dUIToggleButton toggle)
 	{
 		// The menu opens when the toggle reads off, and closes when it reads on.
 		if (!stopButton.IsOn)
@@ -493,7 +493,7 @@ public class GameMain : MonoBehaviour
 		}
 	}
 
-	private void OnGasDown(tk2dUIItem soure)
+	private void OnGasDown(tk2dUIItem source)
 	{
 		// Gas input is ignored while a tow action is running.
 		if (carTarget.towBehavior.inActionTime)
@@ -518,7 +518,7 @@ public class GameMain : MonoBehaviour
 		gasButtonDownControl.buttonDownFlag = gasDownState;
 	}
 
-	private void OnGasUp(tk2dUIItem soure)
+	private void OnGasUp(tk2dUIItem source)
 	{
 		gasDownState = false;
 		gasButtonDownControl.buttonDownFlag = gasDownState;
@@ -537,7 +537,7 @@ public class GameMain : MonoBehaviour
 		carTarget.SetMotorDirection(0);
 	}
 
-	private void OnBreakDown(tk2dUIItem soure)
+	private void OnBreakDown(tk2dUIItem source)
 	{
 		brakeDownState = true;
 		brakeButtonDownControl.buttonDownFlag = brakeDownState;
@@ -546,7 +546,7 @@ public class GameMain : MonoBehaviour
 		brakeButtonMaterial.color = buttonDownColor;
 	}
 
-	private void OnBreakUp(tk2dUIItem soure)
+	private void OnBreakUp(tk2dUIItem source)
 	{
 		brakeDownState = false;
 		brakeButtonDownControl.buttonDownFlag = brakeDownState;

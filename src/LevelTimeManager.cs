@@ -63,25 +63,25 @@ public class LevelTimeManager : MonoBehaviour
     /// </summary>
     public float actionTimeAddedGet { get { return levelAdjustTime + actionTimeAdded; } }
 
-    public float GetGameTime(int i = 0)
+    public float GetGameTime(int level = 0)
     {
         // Level 8 reads index 7, giving 120 + 10 = 130 seconds with the defaults.
-        return gameTimeArray[Mathf.Clamp(i - 1, 0, gameTimeArray.Length - 1)] + actionTimeAddedGet;
+        return gameTimeArray[Mathf.Clamp(level - 1, 0, gameTimeArray.Length - 1)] + actionTimeAddedGet;
     }
 
-    public int GetGameWinGoldTime(int i = 0)
+    public int GetGameWinGoldTime(int level = 0)
     {
-        return gameWinGoldTimeArray[Mathf.Clamp(i - 1, 0, gameWinGoldTimeArray.Length - 1)];
+        return gameWinGoldTimeArray[Mathf.Clamp(level - 1, 0, gameWinGoldTimeArray.Length - 1)];
     }
 
-    public int GetGameWinGilverTime(int i = 0)
+    public int GetGameWinGilverTime(int level = 0)
     {
-        return gameWinGilverTimeArray[Mathf.Clamp(i - 1, 0, gameWinGilverTimeArray.Length - 1)];
+        return gameWinGilverTimeArray[Mathf.Clamp(level - 1, 0, gameWinGilverTimeArray.Length - 1)];
     }
 
-    public int GetGameWinCopperTime(int i = 0)
+    public int GetGameWinCopperTime(int level = 0)
     {
-        return gameWinCopperTimeArrary[Mathf.Clamp(i - 1, 0, gameWinCopperTimeArrary.Length - 1)];
+        return gameWinCopperTimeArrary[Mathf.Clamp(level - 1, 0, gameWinCopperTimeArrary.Length - 1)];
     }
 
     public void Awake()

@@ -279,13 +279,13 @@ public class Loading : MonoBehaviour {
 		}
 		
 		//计算进度 以及显示进度条
-		float totalLenth = 0f;
+		float totalLength = 0f;
 		float jindu1 = 0;
 		for (int i = 0; i < maskerLocalPositionLimit.Length ; i++) {
-			totalLenth += maskerLocalPositionLimit [i].y - maskerLocalPositionLimit [i].x;
+			totalLength += maskerLocalPositionLimit [i].y - maskerLocalPositionLimit [i].x;
 		}
 		
-		jindu1 = totalLenth * percentValue;//计算当前进度值
+		jindu1 = totalLength * percentValue;//计算当前进度值
 		
 		// Limits with no matching masker are skipped.
 		for (int j = 0; j < maskerLocalPositionLimit.Length && j < maskers.Length; j++) {

@@ -10,7 +10,7 @@ public class PanCtrl : MonoBehaviour
 	public float angle = 0;//pan带指针的旋转后的角度
 	private float nowAngle = 0;//现在的角度
 	private Vector2 panCenter;//pan的中心
-	private int fint = -1;
+	private int touchIndex = -1;
 	private Vector2 cPoint;
 	private Vector2 sPoint;
 	public Camera UIcamera;
@@ -22,8 +22,8 @@ public class PanCtrl : MonoBehaviour
 	void Start () {
 		// The centre is measured once at Start, so angles are taken from that screen point even if
 		// the dial moves later.
-		Vector3 temp = UIcamera.WorldToScreenPoint (transform.position);
-		panCenter.Set (temp.x, temp.y);
+		Vector3 centerScreenPoint = UIcamera.WorldToScreenPoint (transform.position);
+		panCenter.Set (centerScreenPoint.x, centerScreenPoint.y);
 		sprite = GetComponent<tk2dSprite>();
 		sprite.color = new Color(1,1,1,0.6f);
 
@@ -46,7 +46,7 @@ public class PanCtrl : MonoBehaviour
 										sprite.color = new Color(1,1,1,1);
 										fId = touch.fingerId;
 										nowTouch = touch;
-										fint = i;//当前触点标识
+										touchIndex = i;//当前触点标识
 										cPoint.Set (nowTouch.position.x, nowTouch.position.y);
 										cPoint = cPoint - panCenter;
 
@@ -73,17 +73,17 @@ public class PanCtrl : MonoBehaviour
 								}
 						}
 						cPoint = cPoint - panCenter;
-						int method = 0;//1为顺时针    -1为逆时针    顺时针为正    逆时针为负
+						int direction = 0;//1为顺时针    -1为逆时针    顺时针为正    逆时针为负
 						// The sign comes from the cross product of the start and new points (positive
 						// when turning anticlockwise) and the size from Vector2.Angle.
 						// For example, start (10,0) and now (10,10) gives +45°.
 						if (sPoint.x * cPoint.y - sPoint.y * cPoint.x > 0) {
-								method = 1;
+								direction = 1;
 						} else {
-								method = -1;
+								direction = -1;
 						}
 		
-						nowAngle = method * Vector2.Angle (cPoint, sPoint);
+						nowAngle = direction * Vector2.Angle (cPoint, sPoint);
 
 		
 						angle += nowAngle;

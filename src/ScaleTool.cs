@@ -50,7 +50,7 @@ public class ScaleTool : MonoBehaviour {
         }
     }
 
-    void Scale02()
+    void LoopScale()
     {
         HOTween.To(mTransform, durationTime, new TweenParms().Prop("localScale", targetScale).Loops(-1, loopType).Ease(easeType).Delay(dalayTime).UpdateType(UpdateType.TimeScaleIndependentUpdate));
     }
@@ -64,8 +64,8 @@ public class ScaleTool : MonoBehaviour {
         inTweenFlag = true;
         gameObject.SetActive(true);
         SetInitScale();
-        // Scale02 always loops forever, whatever isLoop says.
-        Scale02();
+        // LoopScale always loops forever, whatever isLoop says.
+        LoopScale();
     }
 
     public void EndScale()

@@ -32,7 +32,7 @@ public class StopCube : MonoBehaviour {
 	
 	void OnTriggerEnter (Collider other) {
 		if(other.attachedRigidbody != null && other.attachedRigidbody.gameObject.layer == targetLayer && other.name == "TruckBodyCollider"){
-			if(TriggerComdition(other)){
+			if(TriggerCondition(other)){
 				// The timer restarts only on the first collider in; further colliders entering do
 				// not reset progress.
 				if(triggerInColliderList.Count == 0){
@@ -51,7 +51,7 @@ public class StopCube : MonoBehaviour {
 	
 	void OnTriggerExit (Collider other) {
 		if(other.attachedRigidbody != null && other.attachedRigidbody.gameObject.layer == targetLayer  && other.name == "TruckBodyCollider"){
-			if(TriggerComdition(other)){
+			if(TriggerCondition(other)){
 	        	if(triggerInColliderList.Contains(other)){
 					triggerInColliderList.Remove(other);
 				}
@@ -71,7 +71,7 @@ public class StopCube : MonoBehaviour {
 	/// Rejects colliders without a rigidbody; a TowTruck zone also accepts only the car target's
 	/// own rigidbody, other zone types accept any.
 	/// </summary>
-	bool TriggerComdition(Collider other){
+	bool TriggerCondition(Collider other){
 		if(other.attachedRigidbody == null){
 			return false;
 		}
