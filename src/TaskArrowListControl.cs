@@ -25,9 +25,10 @@ public class TaskArrowListControl : MonoBehaviour {
         {
             for (int i = 0; i < connectedVehicles.Length; i++)
             {
-                if (!connectedVehicles[i].ISComplete && GroundDistance(connectedVehicles[i].transform) < closeDistance)
+                float distance = GroundDistance(connectedVehicles[i].transform);
+                if (!connectedVehicles[i].ISComplete && distance < closeDistance)
                 {
-                    closeDistance = GroundDistance(connectedVehicles[i].transform);
+                    closeDistance = distance;
                     target = connectedVehicles[i].transform;
                 }
             }
@@ -36,9 +37,10 @@ public class TaskArrowListControl : MonoBehaviour {
         {
             for (int i = 0; i < missionList.Length; i++)
             {
-                if (!missionList[i].ISComplete && GroundDistance(missionList[i].transform) < closeDistance)
+                float distance = GroundDistance(missionList[i].transform);
+                if (!missionList[i].ISComplete && distance < closeDistance)
                 {
-                    closeDistance = GroundDistance(missionList[i].transform);
+                    closeDistance = distance;
                     target = missionList[i].transform;
                 }
             }
